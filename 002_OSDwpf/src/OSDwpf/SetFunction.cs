@@ -1,4 +1,3 @@
-using OSDwpf.Schedule;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -110,7 +110,7 @@ namespace ObroTra
                 this.Visibility = System.Windows.Visibility.Hidden;
                 // A fresh hidden instance is put in App.perfMic before this one closes, so the
                 // next notice never uses a closed window.
-                App.perfMic = new PerfSetting();
+                App.perfMic = new OSDwpf.PerfSetting();
                 Close();
             }));
         }

@@ -1,0 +1,22 @@
+namespace ObroTra
+{
+    /// <summary>
+    /// Log levels handed to BlackMagic.log.
+    /// </summary>
+    public enum LogLecel
+    {
+        LOG_LEVEL_ERROR,
+        LOG_LEVEL_WARNING,
+        LOG_LEVEL_INFO,
+        LOG_LEVEL_DEBUG
+    }
+
+    /// <summary>
+    /// Notice ids that ObroTra.PluginWindow.ShowMsg shows.
+    /// </summary>
+    public enum OSD_Message
+    {
+        MSGWM_PLUGIN_DEVICE_LOCK = 659,
+        MSGWM_PLUGIN_VIDEO_LOCK = 660
+    }
+}
