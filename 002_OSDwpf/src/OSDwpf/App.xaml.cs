@@ -47,6 +47,7 @@ namespace OSDwpf
         private string MAGIC = "89ABCDEF";
         private string VERSION = "_01_00";
 
+        private static PiPe piPe = new PiPe();  //开启管道通道
         private Mutex mutex;
         private WmiWatcher watcher = new WmiWatcher();
         private RegWatcher regWatcher = new RegWatcher();
@@ -89,6 +90,7 @@ namespace OSDwpf
             Machine = Select_Machine(strBionInfo);
             pszBionInfo = null;
             LOG.LOG_INFO("Select_Machine:" + Machine);
+            new Thread(Update_Win) { IsBackground = true }.Start();
             //解析OSD_Daemon.exe接收的命令函数
             string[] arrArg = e.Args;
             if (arrArg.Length > 0)
@@ -99,6 +101,8 @@ namespace OSDwpf
         }
         public static void SendInfoToDriverPipe(String msg)
         {
+            if (piPe.isConnect())
+                piPe.write(msg);
         }
         /// <summary>
         /// 选择机器型号
@@ -151,7 +155,6 @@ namespace OSDwpf
         /// </summary>
         public void Update_Win()
         {
-            PiPe piPe = new PiPe();  //开启管道通道
             int nRet = -1;
             int iStatus = -1;
             String commond = null;

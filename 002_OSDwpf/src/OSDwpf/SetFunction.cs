@@ -261,7 +261,7 @@ namespace OSDwpf
                 // Sleeps on the event only when the overlay is hidden and nothing is pending, i.e.
                 // no known target or the hardware already matches it; otherwise the loop keeps
                 // polling.
-                if (App.win_wifi_mic.Visibility == Visibility.Collapsed && (wifiStatus == -1 || status == wifiStatus))//wifi提示框未显示
+                if (App.win_wifi_mic.Dispatcher.Invoke(() => App.win_wifi_mic.Visibility) == Visibility.Collapsed && (wifiStatus == -1 || status == wifiStatus))//wifi提示框未显示
                 {
                     isSettedSuccess = false;
                     wifiSetEvent.WaitOne();
@@ -533,7 +533,7 @@ namespace OSDwpf
             }
 
             //只有非展示态才展示出来
-            if (unstandardChargerTip.Visibility == Visibility.Collapsed)
+            if (unstandardChargerTip.Visibility != Visibility.Visible)
             {
                 unstandardChargerTip.Show();
                 unstandardChargerTip.Timestop();
@@ -551,7 +551,7 @@ namespace OSDwpf
                 // warning is visible, so the two never stack.
                 pluginPDErrorWindow.ShowMsg(Hotkey);
                 //视频线异常提示待展示时，不再重复展示
-                if (pluginPDErrorWindow.Visibility == Visibility.Collapsed && pluginVideoOutErrorWindow.Visibility == Visibility.Collapsed)
+                if (pluginPDErrorWindow.Visibility != Visibility.Visible && pluginVideoOutErrorWindow.Visibility != Visibility.Visible)
                 {
                     pluginPDErrorWindow.Show();
                 }
@@ -562,7 +562,7 @@ namespace OSDwpf
                 // plug warning is up.
                 pluginVideoOutErrorWindow.ShowMsg(Hotkey);
                 //插座异常提示待展示时，不再重复展示
-                if (pluginVideoOutErrorWindow.Visibility == Visibility.Collapsed && pluginPDErrorWindow.Visibility == Visibility.Collapsed)
+                if (pluginVideoOutErrorWindow.Visibility != Visibility.Visible && pluginPDErrorWindow.Visibility != Visibility.Visible)
                 {
                     pluginVideoOutErrorWindow.Show();
                 }
