@@ -16,7 +16,7 @@ namespace ObroTra
     /// </summary>
     public enum OSD_Message
     {
-        MSGWM_PLUGIN_DEVICE_LOCK = 659,
-        MSGWM_PLUGIN_VIDEO_LOCK = 660
+        MSGWM_PLUGIN_DEVICE_LOCK = OSDwpf.SetFunction.PD_ERROR,
+        MSGWM_PLUGIN_VIDEO_LOCK = OSDwpf.SetFunction.VEDIO_OUT_ERROR
     }
 }
