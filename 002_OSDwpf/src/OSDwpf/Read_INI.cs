@@ -214,8 +214,7 @@ namespace OSDwpf
         {
             // Null resolver stops the XML load from fetching external resources.
             doc.XmlResolver = null;
-            // path is only set by Read_ini, so this must run after one of those calls.
-            doc.Load(path + "\\config\\MachineTypeList.xml");
+            doc.Load(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "\\config\\MachineTypeList.xml");
 
             XmlElement xe = null;
 

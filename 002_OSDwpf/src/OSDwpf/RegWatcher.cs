@@ -17,6 +17,9 @@ namespace OSDwpf
         static extern IntPtr RegOpenKey(IntPtr key, string subKey, out IntPtr resultSubKey);
 
         [DllImport("advapi32.dll")]
+        static extern int RegCloseKey(IntPtr key);
+
+        [DllImport("advapi32.dll")]
         static extern Int64 RegNotifyChangeKeyValue(IntPtr key, Boolean watchSubTree, int notifyFilter, IntPtr regEvent, Boolean async);
 
         public void Init(string regPath, string regSubKey)
@@ -31,7 +34,7 @@ namespace OSDwpf
             // Reads the setting once before the loop, because the loop only updates it after a
             // change is seen.
             App.IsSupportSceneStrategy = Convert.ToBoolean(Int32.Parse(GetRegistryValue(RegPath, RegSubKey)));
-            Thread thread = new Thread(RegWatcherLoop);
+            Thread thread = new Thread(RegWatcherLoop) { IsBackground = true };
             thread.Start();
         }
 
@@ -59,6 +62,7 @@ namespace OSDwpf
                     // Synchronous call: it blocks until a value under the key or its subtree is
                     // set, then the value is read again.
                     RegNotifyChangeKeyValue(result, true, (int)REG_NOTIFY_CHANGE_LAST_SET, IntPtr.Zero, false);
+                    RegCloseKey(result);
                     App.IsSupportSceneStrategy = Convert.ToBoolean(Int32.Parse(GetRegistryValue(RegPath, RegSubKey)));
                 }
                 else

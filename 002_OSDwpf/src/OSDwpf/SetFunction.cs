@@ -92,7 +92,7 @@ namespace OSDwpf
             // The thread reads App.win_wifi_mic on its first loop, but SetMachineFunc only creates
             // that window on the first key event, so the window must exist before this object is
             // built.
-            setWifi = new Thread(SetWIFIfunc);
+            setWifi = new Thread(SetWIFIfunc) { IsBackground = true };
             setWifi.Start();
         }
 
@@ -293,8 +293,8 @@ namespace OSDwpf
 
 
         /// <summary>
-        /// Toggles the hardware right away, without the wifi thread; the overlay uses wifiStatus,
-        /// not the status returned by set_wifi.
+        /// Toggles the hardware right away, without the wifi thread; the overlay shows the status
+        /// returned by set_wifi.
         /// </summary>
         public bool SetWifiFunc()
         {
@@ -310,7 +310,7 @@ namespace OSDwpf
             LOG.LOG_INFO(string.Format("Hardware.set_wifi: status={0}", status));
 
             bool Isactivey = false;
-            Isactivey = App.perfMic.SetShowContent(wifiStatus,"WiFi");
+            Isactivey = App.perfMic.SetShowContent(status,"WiFi");
             App.perfMic.ShowWindowStyle();               
             if (Isactivey)
                 App.perfMic.Show();

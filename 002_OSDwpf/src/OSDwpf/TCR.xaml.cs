@@ -56,8 +56,8 @@ namespace OSDwpf
         /// </summary>
         internal enum AccentState
         {
-            ACCENT_DISABLED = 1,
-            ACCENT_ENABLE_GRADIENT = 0,
+            ACCENT_DISABLED = 0,
+            ACCENT_ENABLE_GRADIENT = 1,
             ACCENT_ENABLE_TRANSPARENTGRADIENT = 2,
             ACCENT_ENABLE_BLURBEHIND = 3,
             ACCENT_INVALID_STATE = 4

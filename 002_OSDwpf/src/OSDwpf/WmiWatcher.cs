@@ -16,8 +16,8 @@ namespace OSDwpf
         public ManagementEventWatcher WatchStart()
         {
             ManagementEventWatcher watcher = null;
-            // Any failure to subscribe is swallowed; the caller may get a watcher that never
-            // started, or null.
+            // A failure to subscribe is logged; the caller may get a watcher that never started,
+            // or null.
             try
             {
                 WqlEventQuery wql = new WqlEventQuery("SELECT * FROM OemWMIEvent");
@@ -28,7 +28,10 @@ namespace OSDwpf
 
                 watcher.Start();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                LOG.LOG_ERROR("WmiWatcher WatchStart fail, " + ex.Message);
+            }
             return watcher;
         }
 

@@ -19,7 +19,7 @@ namespace OSDwpf
         {
             InitializeComponent();
             this.WindowStartupLocation = WindowStartupLocation.Manual;
-            double screenWidth = SystemParameters.MaximizedPrimaryScreenWidth;
+            double screenWidth = SystemParameters.PrimaryScreenWidth;
             this.Left = screenWidth - this.Width;
             this.AllowsTransparency = true;
             this.WindowStyle = WindowStyle.None;

@@ -102,12 +102,6 @@ namespace OSDwpf
         {
             // Get image soure
             var ImageSourcce = GetImageSoure(imagePath);
-            // With no image the DPI read is skipped too, leaving dpiX and dpiY at zero for the
-            // position math.
-            if (ImageSourcce == null)
-            {
-                return;
-            }
 
             // get widows DPI factor
             try
@@ -122,6 +116,13 @@ namespace OSDwpf
             catch (Exception e)
             {
                 LOG.LOG_ERROR("unStandardCharger Load dll fail, " + e.Message);
+            }
+
+            // With no image only the picture is skipped; dpiX and dpiY are already read for the
+            // position math.
+            if (ImageSourcce == null)
+            {
+                return;
             }
 
             // set image

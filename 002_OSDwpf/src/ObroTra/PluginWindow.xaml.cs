@@ -21,9 +21,9 @@ namespace ObroTra
             InitializeComponent();
 
             WindowStartupLocation = WindowStartupLocation.Manual;
-            var desktopWorkingArea = System.Windows.SystemParameters.MaximizedPrimaryScreenWidth;
+            var desktopWorkingArea = System.Windows.SystemParameters.PrimaryScreenWidth;
 
-            // Uses the primary screen's maximized width, so with a 1920-wide screen and Width 360
+            // Uses the primary screen's width, so with a 1920-wide screen and Width 360
             // the window sits at Left 1560.
             this.Left = desktopWorkingArea - Width;
             AllowsTransparency = true;
