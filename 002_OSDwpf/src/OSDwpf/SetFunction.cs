@@ -417,8 +417,8 @@ namespace OSDwpf
 
             if (TBT_ID01==Hotkey)
             {
-                // Only one Thunderbolt card is shown at a time: if the high-power card is up, it
-                // is moved to its alternate position and this card takes the normal one.
+                // Both Thunderbolt cards can be up at once: if the high-power card is up, it is
+                // moved to its alternate position and this card takes the normal one.
                 if(tbtHighPower.Visibility==Visibility.Visible)
                 {
                     tbtObj.ShowMsg(Hotkey);

@@ -110,9 +110,9 @@ namespace OSDwpf
                 default:
                     break;
             }
-            // The field takes the new direction, but Left was set in the constructor and is not
-            // recalculated here.
+            // The field takes the new direction, and Left is placed again for it.
             this.rtl = rtl;
+            ShowRule();
             // FlowDirection is only ever switched to right-to-left, never reset; each replacement
             // window starts at the XAML default.
             if (rtl)
