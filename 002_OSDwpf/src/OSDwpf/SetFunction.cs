@@ -354,7 +354,6 @@ namespace OSDwpf
 
             LOG.LOG_INFO(string.Format("Set_winFunc: status= {0}", status));
 
-            App.win_wifi_mic.ShowRule();
             App.win_wifi_mic.Show();
 
             return true;
