@@ -76,19 +76,19 @@ namespace OSDwpf
             cameraMonitor.startCameraMonitor();
             LOG.LOG_INFO("OnStartup");
             int nRet = -1;
-            System.Text.StringBuilder pszBionInfo = new System.Text.StringBuilder(255);
+            System.Text.StringBuilder pszBiosInfo = new System.Text.StringBuilder(255);
             watcher.setDispatcher(this.Dispatcher);
             watcher.WatchStart();
             regWatcher.Init(RegPath, RegSubKey);
             regWatcher.Start();
             //获取机器型号
-            nRet = Hardware.Get_MachineInfo(pszBionInfo);
-            string strBionInfo = pszBionInfo.ToString().ToUpper();
+            nRet = Hardware.Get_MachineInfo(pszBiosInfo);
+            string strBiosInfo = pszBiosInfo.ToString().ToUpper();
             // The BIOS string is uppercased before matching, so list entries must be uppercase to
             // match. If nothing matches, Machine becomes null and is passed to SetMachineFunc as
             // is.
-            Machine = Select_Machine(strBionInfo);
-            pszBionInfo = null;
+            Machine = Select_Machine(strBiosInfo);
+            pszBiosInfo = null;
             LOG.LOG_INFO("Select_Machine:" + Machine);
             new Thread(Update_Win) { IsBackground = true }.Start();
             //解析OSD_Daemon.exe接收的命令函数
@@ -157,7 +157,7 @@ namespace OSDwpf
         {
             int nRet = -1;
             int iStatus = -1;
-            String commond = null;
+            String command = null;
             // Loops forever, blocking its thread: it retries the pipe every 3 seconds and
             // reconnects whenever a read fails.
             while (true)
@@ -172,9 +172,9 @@ namespace OSDwpf
                     {
                         // Current microphone state in the same {Function:..,Status:..} form, sent
                         // after each connect.
-                        commond = "{Function:" + (int)enum_HotkeyID.FUNC_KEY_MIC + ",Status:" + iStatus + "}";
-                        SendInfoToDriverPipe(commond);
-                        commond = null;
+                        command = "{Function:" + (int)enum_HotkeyID.FUNC_KEY_MIC + ",Status:" + iStatus + "}";
+                        SendInfoToDriverPipe(command);
+                        command = null;
                     }
                     while (true)
                     {

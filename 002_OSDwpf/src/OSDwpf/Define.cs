@@ -48,6 +48,6 @@ namespace OSDwpf
     public enum On_Hotkey
     {
         GPU_ERR = SetFunction.PD_ERROR,
-        CAMERA_ERR_READ = SetFunction.VEDIO_OUT_ERROR
+        CAMERA_ERR_READ = SetFunction.VIDEO_OUT_ERROR
     }
 }

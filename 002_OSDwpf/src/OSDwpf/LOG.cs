@@ -14,22 +14,22 @@ namespace OSDwpf
         /// </summary>
         public static void LOG_ERROR(string Message)
         {
-            BlackMagic.log((int)ObroTra.LogLecel.LOG_LEVEL_ERROR, Message);
+            BlackMagic.log((int)ObroTra.LogLevel.LOG_LEVEL_ERROR, Message);
         }
 
         public static void LOG_WARN(string Message)
         {
-            BlackMagic.log((int)ObroTra.LogLecel.LOG_LEVEL_WARNING, Message);
+            BlackMagic.log((int)ObroTra.LogLevel.LOG_LEVEL_WARNING, Message);
         }
 
         public static void LOG_INFO(string Message)
         {
-            BlackMagic.log((int)ObroTra.LogLecel.LOG_LEVEL_INFO, Message);
+            BlackMagic.log((int)ObroTra.LogLevel.LOG_LEVEL_INFO, Message);
         }
 
         public static void LOG_DEBUG(string Message)
         {
-            BlackMagic.log((int)ObroTra.LogLecel.LOG_LEVEL_DEBUG, Message);
+            BlackMagic.log((int)ObroTra.LogLevel.LOG_LEVEL_DEBUG, Message);
         }
     }
 }

@@ -62,7 +62,7 @@ namespace OSDwpf
             }
             // Restarting the timer on every message keeps each notice on screen a full 5 seconds,
             // even when it replaces one still shown.
-            Timestop();
+            RestartTimer();
         }
         private int dpiX = 0;
         private int dpiY = 0;
@@ -139,7 +139,7 @@ namespace OSDwpf
         }
 
         //定时器开始
-        private void Timestop()
+        private void RestartTimer()
         {
 
             time.Stop();

@@ -23,7 +23,7 @@ namespace OSDwpf
         /// <summary>
         /// The overlay's bottom edge sits one eighth of the screen height above the screen bottom.
         /// </summary>
-        private const int num = 8;
+        private const int eighth = 8;
         private const int TIME_INTERVAL = 3000;
         /// <summary>
         /// Elapsed fires on a thread-pool thread, not the UI thread.
@@ -61,7 +61,7 @@ namespace OSDwpf
         {
             Left = ((SystemParameters.PrimaryScreenWidth - this.Width) / half);
             // With Height 60 on a 1080-high screen, ShowBottom is 60 + 135 = 195 and Top is 885.
-            double ShowBottom = this.Height + SystemParameters.PrimaryScreenHeight / num;
+            double ShowBottom = this.Height + SystemParameters.PrimaryScreenHeight / eighth;
             Top = (SystemParameters.PrimaryScreenHeight - ShowBottom);
             Topmost = true;
             ShowInTaskbar = false;

@@ -53,11 +53,11 @@ namespace OSDwpf
             {
                 // The unchecked cast to int sign-extends, giving the predefined handle value for
                 // HKEY_CURRENT_USER.
-                IntPtr title = new IntPtr(unchecked((int)HKEY_CURRENT_USER));
+                IntPtr currentUserKey = new IntPtr(unchecked((int)HKEY_CURRENT_USER));
                 IntPtr result;
-                IntPtr ptr_key = RegOpenKey(title, RegPath, out result);
+                IntPtr openError = RegOpenKey(currentUserKey, RegPath, out result);
                 // RegOpenKey returns an error code, so zero means the key opened.
-                if (ptr_key == IntPtr.Zero)
+                if (openError == IntPtr.Zero)
                 {
                     // Synchronous call: it blocks until a value under the key or its subtree is
                     // set, then the value is read again.

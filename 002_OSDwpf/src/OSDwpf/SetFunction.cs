@@ -43,7 +43,7 @@ namespace OSDwpf
         /// </summary>
         public int MicInitStatus = -1;
         public const int PD_ERROR = 659;
-        public const int VEDIO_OUT_ERROR = 660;
+        public const int VIDEO_OUT_ERROR = 660;
 
         const int F1ID = 641;
         const int F2ID = 642;
@@ -59,18 +59,18 @@ namespace OSDwpf
         const int TBT_ID02 = 657;
         const int PERF_ID_OPEN = 673;
         const int PERF_ID_CLOSE = 672;
-        const int PERF_ID_SWITCH_FALED = 678;
+        const int PERF_ID_SWITCH_FAILED = 678;
         const int UN_STANDARD_CHARGER = 662;
         const int TOUCHPAD_EN = 643;
         const int TOUCHPAD_NO = 675;
         const int CAMERA_ON_OFF = 648;
-        const int OPEE_SIDEBAR = 651;
+        const int OPEN_SIDEBAR = 651;
         const int SCREENSHOT_TOOL = 654;
         const int REFRESH_RATE = 679;
         const int DEVICEERROR = 0;
         const int WMI_EVENT_REPORT_REFRESH_RATE = 623000013;
-        const int SWITH_REFRESH_RATE_FAIL_REPORT_ID = 1;    //切换刷新率失败上报值
-        const int SWITH_REFRESH_RATE_SUCCESS_REPORT_ID = 2; //切换刷新率成功上报值
+        const int SWITCH_REFRESH_RATE_FAIL_REPORT_ID = 1;    //切换刷新率失败上报值
+        const int SWITCH_REFRESH_RATE_SUCCESS_REPORT_ID = 2; //切换刷新率成功上报值
         const int NOTIFYID_KEYBOARD_LIGHT_0 = 692;          //键盘灯档位0
         const int NOTIFYID_KEYBOARD_LIGHT_1 = 690;          //键盘灯档位1
         const int NOTIFYID_KEYBOARD_LIGHT_2 = 691;          //键盘灯档位2
@@ -156,7 +156,7 @@ namespace OSDwpf
                     funcRes = Set_TBT(NOTIFYID);
                     break;
                 case PD_ERROR:
-                case VEDIO_OUT_ERROR:
+                case VIDEO_OUT_ERROR:
                     PluginError(NOTIFYID);
                     break;
                 case PERF_ID_OPEN:
@@ -165,8 +165,8 @@ namespace OSDwpf
                 case PERF_ID_CLOSE:
                     funcRes = SetPerfMode(PERF_ID_CLOSE);
                     break;
-                case PERF_ID_SWITCH_FALED:
-                    funcRes = SetPerfMode(PERF_ID_SWITCH_FALED);
+                case PERF_ID_SWITCH_FAILED:
+                    funcRes = SetPerfMode(PERF_ID_SWITCH_FAILED);
                     break;
                 case UN_STANDARD_CHARGER:
                     funcRes = SetUnStandardChargerTips();
@@ -235,10 +235,10 @@ namespace OSDwpf
                 wifiStatus = wifiStatus == 1 ? 0 : 1;
             }
 
-            bool Isactivey = false;
-            Isactivey = App.perfMic.SetShowContent(wifiStatus,"WiFi");
+            bool isActive = false;
+            isActive = App.perfMic.SetShowContent(wifiStatus,"WiFi");
             App.perfMic.ShowWindowStyle();
-            if (Isactivey)
+            if (isActive)
                 App.perfMic.Show();
             else
                 App.perfMic.Hide();
@@ -309,10 +309,10 @@ namespace OSDwpf
 
             LOG.LOG_INFO(string.Format("Hardware.set_wifi: status={0}", status));
 
-            bool Isactivey = false;
-            Isactivey = App.perfMic.SetShowContent(status,"WiFi");
+            bool isActive = false;
+            isActive = App.perfMic.SetShowContent(status,"WiFi");
             App.perfMic.ShowWindowStyle();               
-            if (Isactivey)
+            if (isActive)
                 App.perfMic.Show();
             else
                 App.perfMic.Hide();
@@ -323,27 +323,27 @@ namespace OSDwpf
         private bool SetMicFunc()
         {
             int funcRes = 0;
-            string udpJson = null;
+            string pipeJson = null;
 
             // The hardware call toggles the mic and writes the new state into MicInitStatus; a
             // result of 0 means failure and nothing is shown or sent.
             funcRes=Hardware.Set_Mic(ref MicInitStatus);
             if(funcRes == 0) return false;
 
-            bool Isactivey = false;
-            Isactivey = App.perfMic.SetShowContent(MicInitStatus,"Mic");
+            bool isActive = false;
+            isActive = App.perfMic.SetShowContent(MicInitStatus,"Mic");
             App.perfMic.ShowWindowStyle();
-            if (Isactivey)
+            if (isActive)
                 App.perfMic.Show();
             else
                 App.perfMic.Hide();
 
             //发送数据到驱动
-            udpJson = "{Function:647,Status:" + MicInitStatus.ToString() + "}";
+            pipeJson = "{Function:647,Status:" + MicInitStatus.ToString() + "}";
             // The report to the driver goes out only after the toggle succeeded, with the same
             // status the overlay shows.
-            App.SendInfoToDriverPipe(udpJson);
-            udpJson = null;
+            App.SendInfoToDriverPipe(pipeJson);
+            pipeJson = null;
 
             return true;
         }
@@ -424,12 +424,12 @@ namespace OSDwpf
                     tbtHighPower.ShowMsg((int)WndProc.visibilitystatus.HIDE);
                     // Restarts this card's 5 s auto-hide timer on each event so it stays up for a
                     // full 5 s after the last one.
-                    tbtObj.Timestop();
+                    tbtObj.RestartTimer();
                 }
                 else
                 {
                     tbtObj.ShowMsg(Hotkey);
-                    tbtObj.Timestop();
+                    tbtObj.RestartTimer();
                 }
                 tbtObj.Show();
             }
@@ -442,12 +442,12 @@ namespace OSDwpf
                 {
                     tbtHighPower.ShowMsg(Hotkey);
                     tbtObj.ShowMsg((int)WndProc.visibilitystatus.HIDE);
-                    tbtHighPower.Timestop();
+                    tbtHighPower.RestartTimer();
                 }
                 else
                 {
                     tbtHighPower.ShowMsg(Hotkey);
-                    tbtHighPower.Timestop();
+                    tbtHighPower.RestartTimer();
                 }
                 tbtHighPower.Show();
             }
@@ -466,7 +466,7 @@ namespace OSDwpf
                 return false;
             }
 
-            bool Isactivey = false;
+            bool isActive = false;
 
             // 处理PC Manager调用BlackMagic接口的情况
             if (App.checkStatus == 0)
@@ -475,17 +475,17 @@ namespace OSDwpf
                 App.perfMic.CheckRegistryStatus(enableState);
                 App.checkStatus++;
             }
-            Isactivey = true;
+            isActive = true;
 
-            Isactivey = App.perfMic.SetShowContent(hotKey,"perfmode");
+            isActive = App.perfMic.SetShowContent(hotKey,"perfmode");
             App.perfMic.ShowWindowStyle();
 
-            if (Isactivey) App.perfMic.Show();
+            if (isActive) App.perfMic.Show();
             else App.perfMic.Hide();
 
             // Unlike most handlers, this returns whether the overlay was shown, not only whether
             // the call was made.
-            return Isactivey;
+            return isActive;
         }
 
 
@@ -500,7 +500,7 @@ namespace OSDwpf
                 return false;
             }
 
-            bool Isactivey = false;
+            bool isActive = false;
 
             // 处理PC Manager调用BlackMagic接口的情况
             if (App.checkStatus == 0)
@@ -509,16 +509,16 @@ namespace OSDwpf
                 App.perfMic.CheckRegistryStatus(enableState);
                 App.checkStatus++;
             }
-            Isactivey = true;
+            isActive = true;
 
-            Isactivey = App.perfMic.SetShowContent(hotKey, "autokeyboard");
+            isActive = App.perfMic.SetShowContent(hotKey, "autokeyboard");
             App.perfMic.ShowWindowStyle();
 
-            if (Isactivey) App.perfMic.Show();
+            if (isActive) App.perfMic.Show();
             else App.perfMic.Hide();
 
             // Returns whether the overlay was shown.
-            return Isactivey;
+            return isActive;
         }
 
         /// <summary>
@@ -535,7 +535,7 @@ namespace OSDwpf
             if (unstandardChargerTip.Visibility != Visibility.Visible)
             {
                 unstandardChargerTip.Show();
-                unstandardChargerTip.Timestop();
+                unstandardChargerTip.RestartTimer();
             }
             
             return true;
@@ -555,7 +555,7 @@ namespace OSDwpf
                     pluginPDErrorWindow.Show();
                 }
             }
-            else if (VEDIO_OUT_ERROR == Hotkey)
+            else if (VIDEO_OUT_ERROR == Hotkey)
             {
                 // Same rule as the power fault window: set the message, show only when neither
                 // plug warning is up.
@@ -589,20 +589,20 @@ namespace OSDwpf
             // status, so the driver learns the result either way.
             if (funcRes == 0)
             {
-                ObroTra.BlackMagic.Report(WMI_EVENT_REPORT_REFRESH_RATE, SWITH_REFRESH_RATE_FAIL_REPORT_ID, value, status);
+                ObroTra.BlackMagic.Report(WMI_EVENT_REPORT_REFRESH_RATE, SWITCH_REFRESH_RATE_FAIL_REPORT_ID, value, status);
                 return false;
             }
             else
             {
-                ObroTra.BlackMagic.Report(WMI_EVENT_REPORT_REFRESH_RATE, SWITH_REFRESH_RATE_SUCCESS_REPORT_ID, value, status);
+                ObroTra.BlackMagic.Report(WMI_EVENT_REPORT_REFRESH_RATE, SWITCH_REFRESH_RATE_SUCCESS_REPORT_ID, value, status);
             }
 
-            bool Isactivey = false;
+            bool isActive = false;
             // The overlay shows the status from Change_Frequency; this point is reached only when
             // the switch succeeded.
-            Isactivey = App.tou_cam_ref.SetShowContent(status);
+            isActive = App.tou_cam_ref.SetShowContent(status);
             App.tou_cam_ref.ShowWindowStyle();
-            if (Isactivey)
+            if (isActive)
                 App.tou_cam_ref.Show();
             else
                 App.tou_cam_ref.Hide();
@@ -646,12 +646,12 @@ namespace OSDwpf
         /// <returns></returns>
         public bool Set_Touchpad(int data)
         {
-           bool Isactivey = false;
+           bool isActive = false;
 
-            Isactivey = App.perfMic.SetShowContent(data,"TOUCHPAD");
+            isActive = App.perfMic.SetShowContent(data,"TOUCHPAD");
             App.perfMic.ShowWindowStyle();
 
-            if (Isactivey)
+            if (isActive)
                 App.perfMic.Show();
             else
                 App.perfMic.Hide();
@@ -681,10 +681,10 @@ namespace OSDwpf
                 return false;
             }
 
-            bool Isactivey = false;
-            Isactivey = App.perfMic.SetShowContent(status, "CAMERA");
+            bool isActive = false;
+            isActive = App.perfMic.SetShowContent(status, "CAMERA");
             App.perfMic.ShowWindowStyle();
-            if (Isactivey)
+            if (isActive)
                 App.perfMic.Show();
             else
                 App.perfMic.Hide();
@@ -699,12 +699,12 @@ namespace OSDwpf
         public void SetCameraTips()
         {
             int Cameratips = 3;
-            bool Isactivey = false;
+            bool isActive = false;
             App.perfMic.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
             {
-                Isactivey = App.perfMic.SetShowContent(Cameratips, "CAMERA");
+                isActive = App.perfMic.SetShowContent(Cameratips, "CAMERA");
                 App.perfMic.ShowWindowStyle();               
-                if (Isactivey)
+                if (isActive)
                    App.perfMic.Show();
                 else
                    App.perfMic.Hide();

@@ -94,13 +94,13 @@ namespace OSDwpf
         }
 
         //重新计时函数
-        public void Timestop()
+        public void RestartTimer()
         {
             time.Stop();
             time.Start();
         }
 
-        private void TBT_HightPower_Click(object sender, RoutedEventArgs e)
+        private void TBT_HighPower_Click(object sender, RoutedEventArgs e)
         {
             this.Visibility = Visibility.Collapsed;
         }

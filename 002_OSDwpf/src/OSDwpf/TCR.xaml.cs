@@ -114,10 +114,10 @@ namespace OSDwpf
         /// </summary>
         const double DPIPERCENT = 96.0;
         const double PERFMODE_IMAGE_HEIGHT = 98;
-        const double PERFMODE_IMAGE_WEIDTH = 98;
+        const double PERFMODE_IMAGE_WIDTH = 98;
         const double PERFMODE_IMAGE_SPAC = 65;
         const double PERF_DEFAULT_HEIGHT = 184;
-        const double PERF_DEFAULT_WEIDTH = 208;
+        const double PERF_DEFAULT_WIDTH = 208;
         const double PERF_IMAGENAME_HEIGHT = 100;
         /// <summary>
         /// The notice hides itself this many milliseconds after the latest SetShowContent call.
@@ -142,7 +142,7 @@ namespace OSDwpf
         /// Forces '.' as the decimal separator so layout numbers parse the same under any culture,
         /// e.g. "1.5" never turns into 15.
         /// </summary>
-        private System.Globalization.NumberFormatInfo dataCultrue = new System.Globalization.NumberFormatInfo();
+        private System.Globalization.NumberFormatInfo dataCulture = new System.Globalization.NumberFormatInfo();
 
         public TCR()
         {
@@ -151,7 +151,7 @@ namespace OSDwpf
             // The timer raises Elapsed on a thread-pool thread, so the handler has to marshal back
             // to the UI thread.
             time.Elapsed += new ElapsedEventHandler(HandleCloseWindow);
-            dataCultrue.NumberDecimalSeparator = ".";
+            dataCulture.NumberDecimalSeparator = ".";
         }
 
         /// <summary>
@@ -276,8 +276,8 @@ namespace OSDwpf
             var baseDirectory = System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
             bool bResult = false;
 
-            BitmapImage ImageSoure = GetImageSoure(imagePath);
-            if (null == ImageSoure)
+            BitmapImage imageSource = GetImageSource(imagePath);
+            if (null == imageSource)
             {
                 return false;
             }
@@ -301,9 +301,9 @@ namespace OSDwpf
             // after the image is set.
             bResult = SetTextMessageStyle(RefreshStatus);
  
-            imageTest.Source = ImageSoure;
+            imageTest.Source = imageSource;
 
-            ImageSoure = null;
+            imageSource = null;
             return bResult;
         }
 
@@ -377,18 +377,18 @@ namespace OSDwpf
 
             if (CheckReadIniValue(allocation))
             {
-                AnaysixAllocationData(allocation);
+                AnalyzeAllocationData(allocation);
             }
             else
             {
-                AnaysixAllocationData(ENUS_REFRESH);
+                AnalyzeAllocationData(ENUS_REFRESH);
             }
         }
         /// <summary>
         /// Loading through a MemoryStream with OnLoad and Freeze keeps the file unlocked and lets
         /// the bitmap be used on other threads.
         /// </summary>
-        private static BitmapImage GetImageSoure(string imagePath)
+        private static BitmapImage GetImageSource(string imagePath)
         {
             BitmapImage image = new BitmapImage();
 
@@ -413,7 +413,7 @@ namespace OSDwpf
         }
 
 
-        private void AnaysixAllocationData(string content)
+        private void AnalyzeAllocationData(string content)
         {
             // A null value is not guarded here and would throw; empty input returns with no
             // change.
@@ -442,22 +442,22 @@ namespace OSDwpf
             if (list == (int)Allocation.WINDOW_WIDTH)
             {
                 // Throws FormatException on a non-numeric field; nothing in this class catches it.
-                Width = Convert.ToDouble(value , dataCultrue);
+                Width = Convert.ToDouble(value , dataCulture);
                 stackPerf.Width = Width;
 
             }
             else if(list == (int)Allocation.WINDOW_HEIGHT)
             {
-                Height = Convert.ToDouble(value, dataCultrue);
+                Height = Convert.ToDouble(value, dataCulture);
                 stackPerf.Height = Height;
             }
             else if (list == (int)Allocation.PICTURE_WIDTH)
             {
-                imageTest.Width = Convert.ToDouble(value, dataCultrue);
+                imageTest.Width = Convert.ToDouble(value, dataCulture);
             }
             else if (list == (int)Allocation.PICTURE_HEIGHT)
             {
-                imageTest.Height = Convert.ToDouble(value, dataCultrue);
+                imageTest.Height = Convert.ToDouble(value, dataCulture);
             }
         }
     }

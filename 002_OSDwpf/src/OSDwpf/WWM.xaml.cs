@@ -117,12 +117,12 @@ namespace OSDwpf
             // window starts at the XAML default.
             if (rtl)
             {
-                Dispalypanel.FlowDirection = System.Windows.FlowDirection.RightToLeft;
+                Displaypanel.FlowDirection = System.Windows.FlowDirection.RightToLeft;
             }
             // An unknown function name leaves tag null, so the text clears while the timer still
             // restarts.
             Content_tag.Text = tag;
-            Timestop();
+            RestartTimer();
 
             return Result;
         }
@@ -166,7 +166,7 @@ namespace OSDwpf
 
         }
         
-        private void Timestop()
+        private void RestartTimer()
         {
             time.Stop();
             time.Start();

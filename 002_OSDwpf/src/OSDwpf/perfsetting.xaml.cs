@@ -57,15 +57,15 @@ namespace OSDwpf
 			accentPolicy.AccentState = AccentState.ACCENT_ENABLE_BLURBEHIND;
 			// The policy struct is marshalled to unmanaged memory because the data structure
 			// passes it by pointer together with its size.
-			int num = Marshal.SizeOf(accentPolicy);
-			nint intPtr = Marshal.AllocHGlobal(num);
-			Marshal.StructureToPtr(accentPolicy, intPtr, fDeleteOld: false);
+			int accentStructSize = Marshal.SizeOf(accentPolicy);
+			nint accentPtr = Marshal.AllocHGlobal(accentStructSize);
+			Marshal.StructureToPtr(accentPolicy, accentPtr, fDeleteOld: false);
 			WindowCompositionAttributeData data = default(WindowCompositionAttributeData);
 			data.Attribute = WindowCompositionAttribute.WCA_ACCENT_POLICY;
-			data.SizeOfData = num;
-			data.Data = intPtr;
+			data.SizeOfData = accentStructSize;
+			data.Data = accentPtr;
 			SetWindowCompositionAttribute(windowInteropHelper.Handle, ref data);
-			Marshal.FreeHGlobal(intPtr);
+			Marshal.FreeHGlobal(accentPtr);
 		}
 
 		private const int F7ID = 647;
@@ -104,13 +104,13 @@ namespace OSDwpf
 
 		private const double PERFMODE_IMAGE_HEIGHT = 98.0;
 
-		private const double PERFMODE_IMAGE_WEIDTH = 98.0;
+		private const double PERFMODE_IMAGE_WIDTH = 98.0;
 
 		private const double PERFMODE_IMAGE_SPAC = 65.0;
 
 		private const double PERF_DEFAULT_HEIGHT = 184.0;
 
-		private const double PERF_DEFAULT_WEIDTH = 208.0;
+		private const double PERF_DEFAULT_WIDTH = 208.0;
 
 		private const double PERF_IMAGENAME_HEIGHT = 100.0;
 
@@ -120,7 +120,7 @@ namespace OSDwpf
 
 		private const string READ_INI_EXCEPTION = "ERROR:";
 
-		private NumberFormatInfo dataCultrue = new NumberFormatInfo();
+		private NumberFormatInfo dataCulture = new NumberFormatInfo();
 
 		private enum Allocation
 		{
@@ -185,7 +185,7 @@ namespace OSDwpf
 			// the last message.
 			time.Elapsed += HandleCloseWindow;
 			// This is the separator used when parsing every layout field.
-			dataCultrue.NumberDecimalSeparator = ".";
+			dataCulture.NumberDecimalSeparator = ".";
 		}
 
 		public void CheckRegistryStatus(int status)
@@ -362,43 +362,42 @@ namespace OSDwpf
 		private bool SetImageStyle(string imagePath, int status)
 		{
 			string applicationBase = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
-			BitmapImage imageSoure = GetImageSoure(imagePath);
-			if (imageSoure == null)
+			BitmapImage imageSource = GetImageSource(imagePath);
+			if (imageSource == null)
 			{
 				return false;
 			}
-			bool flag;
+			bool result;
 			try
 			{
 				// The DPI is read again on every show and stored in fields, so ShowWindowStyle
 				// uses the current value.
-				nint dC = GetDC(IntPtr.Zero);
-				dpiX = GetDeviceCaps(dC, 88);
-				dpiY = GetDeviceCaps(dC, 90);
-				ReleaseDC(IntPtr.Zero, dC);
+				nint hdc = GetDC(IntPtr.Zero);
+				dpiX = GetDeviceCaps(hdc, 88);
+				dpiY = GetDeviceCaps(hdc, 90);
+				ReleaseDC(IntPtr.Zero, hdc);
 			}
 			catch (Exception ex)
 			{
 				LOG.LOG_ERROR("PerfMode Load dll fail, " + ex.Message);
 				return false;
 			}
-			flag = false;
 			// The camera images share paths across states, so the state is passed on to tell on,
 			// off and tips apart.
 			if (imagePath == applicationBase + "image\\OnCamera.png" || imagePath == applicationBase + "image\\OffCamera.png")
 			{
-				flag = SetTextMessageCamerahStyle(status);
-				imageTest.Source = imageSoure;
-				imageSoure = null;
-				return flag;
+				result = SetTextMessageCameraStyle(status);
+				imageTest.Source = imageSource;
+				imageSource = null;
+				return result;
 			}
-			flag = SetTextMessageStyle(status);
-			imageTest.Source = imageSoure;
-			imageSoure = null;
-			return flag;
+			result = SetTextMessageStyle(status);
+			imageTest.Source = imageSource;
+			imageSource = null;
+			return result;
 		}
 
-		private static BitmapImage GetImageSoure(string imagePath)
+		private static BitmapImage GetImageSource(string imagePath)
 		{
 			BitmapImage bitmapImage = new BitmapImage();
 			// The file is read fully into memory and loaded with OnLoad, so the stream can be
@@ -430,11 +429,11 @@ namespace OSDwpf
 			string text = App.read_ini.ReadIniFile("LocalInterfaceConfig.ini", "OPEN");
 			if (CheckReadIniValue(text))
 			{
-				AnaysixAllocationData(text);
+				AnalyzeAllocationData(text);
 			}
 			else
 			{
-				AnaysixAllocationData("230;220;16;98;98;16;16;188;34;MicrosoftYaHei;0.9;8;9;188;40;MicrosoftYaHei;0.6");
+				AnalyzeAllocationData("230;220;16;98;98;16;16;188;34;MicrosoftYaHei;0.9;8;9;188;40;MicrosoftYaHei;0.6");
 			}
 		}
 
@@ -443,11 +442,11 @@ namespace OSDwpf
 			string text = App.read_ini.ReadIniFile("LocalInterfaceConfig.ini", "HIDE");
 			if (CheckReadIniValue(text))
 			{
-				AnaysixAllocationData(text);
+				AnalyzeAllocationData(text);
 			}
 			else
 			{
-				AnaysixAllocationData("200;200;20;120;120;16;16;120;24;MicrosoftYaHei;1;8;9;158;0;MicrosoftYaHei;0");
+				AnalyzeAllocationData("200;200;20;120;120;16;16;120;24;MicrosoftYaHei;1;8;9;158;0;MicrosoftYaHei;0");
 			}
 		}
 
@@ -456,11 +455,11 @@ namespace OSDwpf
 			string text = App.read_ini.ReadIniFile("LocalInterfaceConfig.ini", "TIPS");
 			if (CheckReadIniValue(text))
 			{
-				AnaysixAllocationData(text);
+				AnalyzeAllocationData(text);
 			}
 			else
 			{
-				AnaysixAllocationData("200;200;20;120;120;16;13;120;24;MicrosoftYaHei;1;8;6;158;200;MicrosoftYaHei;0");
+				AnalyzeAllocationData("200;200;20;120;120;16;13;120;24;MicrosoftYaHei;1;8;6;158;200;MicrosoftYaHei;0");
 			}
 		}
 
@@ -469,11 +468,11 @@ namespace OSDwpf
 			string text = App.read_ini.ReadIniFile("LocalInterfaceConfig.ini", "CLOSE");
 			if (CheckReadIniValue(text))
 			{
-				AnaysixAllocationData(text);
+				AnalyzeAllocationData(text);
 			}
 			else
 			{
-				AnaysixAllocationData("200;200;20;120;120;16;16;120;24;MicrosoftYaHei;1;8;9;158;0;MicrosoftYaHei;0");
+				AnalyzeAllocationData("200;200;20;120;120;16;16;120;24;MicrosoftYaHei;1;8;9;158;0;MicrosoftYaHei;0");
 			}
 		}
 
@@ -482,11 +481,11 @@ namespace OSDwpf
 			string text = App.read_ini.ReadIniFile("LocalInterfaceConfig.ini", "FAIL");
 			if (CheckReadIniValue(text))
 			{
-				AnaysixAllocationData(text);
+				AnalyzeAllocationData(text);
 			}
 			else
 			{
-				AnaysixAllocationData("208;198;16;98;98;8;16;176;34;MicrosoftYaHei;0.9;8;9;190;26;MicrosoftYaHei;0.6");
+				AnalyzeAllocationData("208;198;16;98;98;8;16;176;34;MicrosoftYaHei;0.9;8;9;190;26;MicrosoftYaHei;0.6");
 			}
 		}
 
@@ -555,7 +554,7 @@ namespace OSDwpf
 			return result;
 		}
 
-		private bool SetTextMessageCamerahStyle(int status)
+		private bool SetTextMessageCameraStyle(int status)
 		{
 			return SetTextMessageCamera(status);
 		}
@@ -922,7 +921,7 @@ namespace OSDwpf
 			return false;
 		}
 
-		private void AnaysixAllocationData(string content)
+		private void AnalyzeAllocationData(string content)
 		{
 			// Fields are positional and match the Allocation enum. Indexes 9 and 15 (font family)
 			// are not applied, and anything past index 16 is ignored. A shorter string leaves the
@@ -944,7 +943,7 @@ namespace OSDwpf
 				}
 				else if (i >= 11 && i <= 16)
 				{
-					SetAllocationDesric(i, array[i]);
+					SetAllocationDescri(i, array[i]);
 				}
 			}
 		}
@@ -956,26 +955,26 @@ namespace OSDwpf
 				// Values parse with "." as the decimal separator whatever the thread culture. For
 				// example, "0.9" becomes 0.9. A non-numeric field throws FormatException out of
 				// this method.
-				Width = Convert.ToDouble(value, dataCultrue);
+				Width = Convert.ToDouble(value, dataCulture);
 				// The window and the panel are kept the same size.
 				stackPerf.Width = Width;
 			}
 			else if (list == 1)
 			{
-				Height = Convert.ToDouble(value, dataCultrue);
+				Height = Convert.ToDouble(value, dataCulture);
 				stackPerf.Height = Height;
 			}
 			else if (list == 2)
 			{
-				imageSpace.Height = Convert.ToDouble(value, dataCultrue);
+				imageSpace.Height = Convert.ToDouble(value, dataCulture);
 			}
 			else if (list == 3)
 			{
-				imageTest.Width = Convert.ToDouble(value, dataCultrue);
+				imageTest.Width = Convert.ToDouble(value, dataCulture);
 			}
 			else if (list == 4)
 			{
-				imageTest.Height = Convert.ToDouble(value, dataCultrue);
+				imageTest.Height = Convert.ToDouble(value, dataCulture);
 			}
 		}
 
@@ -983,47 +982,47 @@ namespace OSDwpf
 		{
 			if (list == 5)
 			{
-				nameSpace.Height = Convert.ToDouble(value, dataCultrue);
+				nameSpace.Height = Convert.ToDouble(value, dataCulture);
 			}
 			else if (list == 6)
 			{
-				imageName.FontSize = Convert.ToDouble(value, dataCultrue);
+				imageName.FontSize = Convert.ToDouble(value, dataCulture);
 			}
 			else if (list == 7)
 			{
-				imageName.Width = Convert.ToDouble(value, dataCultrue);
+				imageName.Width = Convert.ToDouble(value, dataCulture);
 			}
 			else if (list == 8)
 			{
-				imageName.Height = Convert.ToDouble(value, dataCultrue);
+				imageName.Height = Convert.ToDouble(value, dataCulture);
 			}
 			else if (list == 10)
 			{
-				imageName.Opacity = Convert.ToDouble(value, dataCultrue);
+				imageName.Opacity = Convert.ToDouble(value, dataCulture);
 			}
 		}
 
-		private void SetAllocationDesric(int list, string value)
+		private void SetAllocationDescri(int list, string value)
 		{
 			if (list == 11)
 			{
-				desricSpace.Height = Convert.ToDouble(value, dataCultrue);
+				descriSpace.Height = Convert.ToDouble(value, dataCulture);
 			}
 			else if (list == 12)
 			{
-				imageDescription.FontSize = Convert.ToDouble(value, dataCultrue);
+				imageDescription.FontSize = Convert.ToDouble(value, dataCulture);
 			}
 			else if (list == 13)
 			{
-				imageDescription.Width = Convert.ToDouble(value, dataCultrue);
+				imageDescription.Width = Convert.ToDouble(value, dataCulture);
 			}
 			else if (list == 14)
 			{
-				imageDescription.Height = Convert.ToDouble(value, dataCultrue);
+				imageDescription.Height = Convert.ToDouble(value, dataCulture);
 			}
 			else if (list != 15 && list == 16)
 			{
-				imageDescription.Opacity = Convert.ToDouble(value, dataCultrue);
+				imageDescription.Opacity = Convert.ToDouble(value, dataCulture);
 			}
 		}
 	}

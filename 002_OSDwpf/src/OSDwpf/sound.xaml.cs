@@ -31,33 +31,33 @@ namespace OSDwpf
 
         public void Set_Tag(string Function, int value)
         {
-            string tag = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
-            string strTag = null;
+            string baseDirectory = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
+            string strImagePath = null;
             switch (Function)
             {
                 case "Volume_Mute":
-                    strTag = tag + "image\\Img_Sound_Off.png";
+                    strImagePath = baseDirectory + "image\\Img_Sound_Off.png";
                     Show_Sound_Value(value);
                     break;
                 case "Volume":
                     // Volume above 50 uses the big speaker icon, 50 and below the small one.
                     if (value > 50)
-                        strTag = tag + "image\\Img_Sound_Big@100.png";
+                        strImagePath = baseDirectory + "image\\Img_Sound_Big@100.png";
                     else
-                        strTag = tag + "image\\Img_Sound_Small.png";
+                        strImagePath = baseDirectory + "image\\Img_Sound_Small.png";
                     Show_Sound_Value(value);
                     break;
                 case "Screen":
-                    strTag = tag + "image\\Img_Screen_Small.png";
+                    strImagePath = baseDirectory + "image\\Img_Screen_Small.png";
                     Show_Screen_Value(value);
                     break;
                 default:
                     break;
             }
-            Set_Win_Image(strTag);
+            Set_Win_Image(strImagePath);
 
-            strTag = null;
-            Timestop();
+            strImagePath = null;
+            RestartTimer();
         }
 
         //设置图片
@@ -73,18 +73,18 @@ namespace OSDwpf
         {
             // Brightness levels step 7 px each: level 10 moves the bar tops up by 70, so sound.Y2
             // goes from 78 to 8, the top of the gray track.
-            double ss = value * 7;
-            sound.Y2 = 78 - ss;
-            panel.Y2 = 70 - ss;
+            double offset = value * 7;
+            sound.Y2 = 78 - offset;
+            panel.Y2 = 70 - offset;
         }
 
         public void Show_Sound_Value(int value)
         {
             // Volume 0–100 maps to 0–70 px: volume 50 raises the bar by 35, so sound.Y2 = 43 and
             // panel.Y2 = 35.
-            double ss = value * 0.7;
-            sound.Y2 = 78 - ss;
-            panel.Y2 = 70 - ss; 
+            double offset = value * 0.7;
+            sound.Y2 = 78 - offset;
+            panel.Y2 = 70 - offset; 
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace OSDwpf
         /// <summary>
         /// 重新计时函数
         /// </summary>
-        private void Timestop()
+        private void RestartTimer()
         {
             time.Stop();
             time.Start();

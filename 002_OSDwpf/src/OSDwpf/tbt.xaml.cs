@@ -109,7 +109,7 @@ namespace OSDwpf
             }));
         }
 
-        public void Timestop()
+        public void RestartTimer()
         {
             time.Stop();
             time.Start();

@@ -41,7 +41,7 @@ namespace OSDwpf
             KButton.Content = App.read_ini.Read_ini("IDS_OSD_KNOW", ref rtl);
             // Restarts the countdown so each call gives the notice a full interval, even when one
             // is already counting.
-            Timestop();
+            RestartTimer();
         }
 
         private void Time_Elapsed(object sender, ElapsedEventArgs e)
@@ -55,7 +55,7 @@ namespace OSDwpf
             }));
         }
 
-        private void Timestop()
+        private void RestartTimer()
         {
             // Stop before Start resets an interval already running instead of leaving it to fire
             // early.

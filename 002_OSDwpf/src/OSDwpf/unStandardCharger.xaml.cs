@@ -71,7 +71,7 @@ namespace OSDwpf
             // Must run after SetImageStyle, which reads dpiX and dpiY that the position math
             // divides by.
             this.ShowWindowStyle();
-            this.Timestop();
+            this.RestartTimer();
         }
 
         public void ShowWindowStyle()
@@ -90,7 +90,7 @@ namespace OSDwpf
             base.ShowInTaskbar = false;
         }
 
-        public void Timestop()
+        public void RestartTimer()
         {
             // Stopping before starting restarts the full five seconds when the message is shown
             // again.
@@ -101,7 +101,7 @@ namespace OSDwpf
         private void SetImageStyle(string imagePath)
         {
             // Get image soure
-            var ImageSourcce = GetImageSoure(imagePath);
+            var imageSource = GetImageSource(imagePath);
 
             // get widows DPI factor
             try
@@ -120,19 +120,19 @@ namespace OSDwpf
 
             // With no image only the picture is skipped; dpiX and dpiY are already read for the
             // position math.
-            if (ImageSourcce == null)
+            if (imageSource == null)
             {
                 return;
             }
 
             // set image
-            this.imageWarn.Source = ImageSourcce;
+            this.imageWarn.Source = imageSource;
 
             // release memory
-            ImageSourcce = null;
+            imageSource = null;
         }
 
-        private static BitmapImage GetImageSoure(string imagePath)
+        private static BitmapImage GetImageSource(string imagePath)
         {
             BitmapImage ImageSource = new BitmapImage();
             if (System.IO.File.Exists(imagePath))

@@ -3,7 +3,7 @@ namespace ObroTra
     /// <summary>
     /// Log levels handed to BlackMagic.log.
     /// </summary>
-    public enum LogLecel
+    public enum LogLevel
     {
         LOG_LEVEL_ERROR,
         LOG_LEVEL_WARNING,
@@ -17,6 +17,6 @@ namespace ObroTra
     public enum OSD_Message
     {
         MSGWM_PLUGIN_DEVICE_LOCK = OSDwpf.SetFunction.PD_ERROR,
-        MSGWM_PLUGIN_VIDEO_LOCK = OSDwpf.SetFunction.VEDIO_OUT_ERROR
+        MSGWM_PLUGIN_VIDEO_LOCK = OSDwpf.SetFunction.VIDEO_OUT_ERROR
     }
 }

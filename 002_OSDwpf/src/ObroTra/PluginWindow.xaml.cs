@@ -72,7 +72,7 @@ namespace ObroTra
                     KButton.Content = App.read_ini.Read_ini("IDS_OSD_KNOW", ref rtl);
                     break;
             }
-            Timestop();
+            RestartTimer();
         }
 
         private void SetImage(string strImagePath)    //字符串类型参数
@@ -102,7 +102,7 @@ namespace ObroTra
             }));
         }
 
-        private void Timestop()
+        private void RestartTimer()
         {
             // Stop then Start restarts the full 5000 ms countdown, so a new message arriving while
             // one is shown gets its own five seconds.

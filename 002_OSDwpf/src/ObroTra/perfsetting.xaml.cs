@@ -27,10 +27,10 @@ namespace ObroTra
 
         const double DPIPERCENT = 96.0;
         const double PERFMODE_IMAGE_HEIGHT = 98.0;
-        const double PERFMODE_IMAGE_WEIDTH = 98.0;
+        const double PERFMODE_IMAGE_WIDTH = 98.0;
         const double PERFMODE_IMAGE_SPAC = 10.0;
         const double PERF_DEFAULT_HEIGHT = 184.0;
-        const double PERF_DEFAULT_WEIDTH = 208.0;
+        const double PERF_DEFAULT_WIDTH = 208.0;
         const double PERF_IMAGENAME_HEIGHT = 100.0;
 
         const string READ_INI_FAIL = "FALSE";
@@ -189,7 +189,7 @@ namespace ObroTra
 
         private bool SetImageStyle(string imagePath, int status)
         {
-            BitmapImage image = GetImageSoure(imagePath);
+            BitmapImage image = GetImageSource(imagePath);
             if (image == null)
             {
                 return false;
@@ -221,7 +221,7 @@ namespace ObroTra
             return result;
         }
 
-        private static BitmapImage GetImageSoure(string imagePath)
+        private static BitmapImage GetImageSource(string imagePath)
         {
             BitmapImage image = new BitmapImage();
             if (File.Exists(imagePath) == true)
@@ -260,11 +260,11 @@ namespace ObroTra
             string content = App.read_ini.ReadIniFile("LocalInterfaceConfig.ini", "OPEN");
             if (CheckReadIniValue(content))
             {
-                AnaysixAllocationData(content);
+                AnalyzeAllocationData(content);
             }
             else
             {
-                AnaysixAllocationData(ENUS_OPEN);
+                AnalyzeAllocationData(ENUS_OPEN);
             }
         }
 
@@ -273,11 +273,11 @@ namespace ObroTra
             string content = App.read_ini.ReadIniFile("LocalInterfaceConfig.ini", "HIDE");
             if (CheckReadIniValue(content))
             {
-                AnaysixAllocationData(content);
+                AnalyzeAllocationData(content);
             }
             else
             {
-                AnaysixAllocationData(ENUS_HIDE);
+                AnalyzeAllocationData(ENUS_HIDE);
             }
         }
 
@@ -286,11 +286,11 @@ namespace ObroTra
             string content = App.read_ini.ReadIniFile("LocalInterfaceConfig.ini", "CLOSE");
             if (CheckReadIniValue(content))
             {
-                AnaysixAllocationData(content);
+                AnalyzeAllocationData(content);
             }
             else
             {
-                AnaysixAllocationData(ENUS_CLOSE);
+                AnalyzeAllocationData(ENUS_CLOSE);
             }
         }
 
@@ -299,11 +299,11 @@ namespace ObroTra
             string content = App.read_ini.ReadIniFile("LocalInterfaceConfig.ini", "FAIL");
             if (CheckReadIniValue(content))
             {
-                AnaysixAllocationData(content);
+                AnalyzeAllocationData(content);
             }
             else
             {
-                AnaysixAllocationData(ENUS_FAIL);
+                AnalyzeAllocationData(ENUS_FAIL);
             }
         }
 
@@ -471,7 +471,7 @@ namespace ObroTra
             return rtl;
         }
 
-        private void AnaysixAllocationData(string content)
+        private void AnalyzeAllocationData(string content)
         {
             if(content.Length <= 0)
             {
@@ -492,7 +492,7 @@ namespace ObroTra
                 }
                 else if ((int)Allocation.NAME_OPACITY < count && (int)Allocation.DESCRI_OPACITY >= count)
                 {
-                    SetAllocationDesric(count, list[count]);
+                    SetAllocationDescri(count, list[count]);
                 }
             }
         }
@@ -553,11 +553,11 @@ namespace ObroTra
         /// <summary>
         /// DESCRI_FONT_FAMILY, index 15, likewise matches no branch.
         /// </summary>
-        private void SetAllocationDesric(int list, string value)
+        private void SetAllocationDescri(int list, string value)
         {
             if (list == (int)Allocation.DESCRI_SPACE)
             {
-                desricSpace.Height = Convert.ToDouble(value);
+                descriSpace.Height = Convert.ToDouble(value);
             }
             else if (list == (int)Allocation.DESCRI_SIZE)
             {

@@ -104,7 +104,7 @@ namespace ObroTra.F10PCManager
             double FixedSpace = 20.0;
             // Height is summed from the parts: the fixed 20 plus the title, text and button
             // heights plus the 10, 20 and 20 spacer rows.
-            double TotalHeight = MiddleText.ActualHeight + FixedSpace + title.ActualHeight + spceHeight.Height.Value + middleSpacHeight.Height.Value + buttonHeight.ActualHeight + buttonSpacHeight.Height.Value;
+            double TotalHeight = MiddleText.ActualHeight + FixedSpace + title.ActualHeight + spaceHeight.Height.Value + middleSpacHeight.Height.Value + buttonHeight.ActualHeight + buttonSpacHeight.Height.Value;
             // Uses the primary screen only; with width 400 on a 1920-wide screen, Left is 760.
             Left = ((SystemParameters.PrimaryScreenWidth - Width) / 2);
             Top = ((SystemParameters.PrimaryScreenHeight - TotalHeight) / 2);

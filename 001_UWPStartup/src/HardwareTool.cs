@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace UWP_Startup
 {
-    class HardwaerTool
+    class HardwareTool
     {
         /// <summary>
         /// Return value marshals as a 4-byte Win32 BOOL; native export must use cdecl.
