@@ -148,7 +148,7 @@ namespace OSDwpf
                         funcRes = SetWIFI();
                     break;
                 case F10ID:
-                    ObroTra.BlackMagic.log(0, "F10 START PCMANAGER");
+                    ObroTra.BlackMagic.log((int)ObroTra.LogLevel.LOG_LEVEL_ERROR, "F10 START PCMANAGER");
                     ObroTra.BlackMagic.StartProcess("explorer C:\\Program Files\\Contoso\\PCManager\\PCManager.exe");
                     break;
                 case TBT_ID01:
@@ -339,7 +339,7 @@ namespace OSDwpf
                 App.perfMic.Hide();
 
             //发送数据到驱动
-            pipeJson = "{Function:647,Status:" + MicInitStatus.ToString() + "}";
+            pipeJson = "{Function:" + F7ID + ",Status:" + MicInitStatus.ToString() + "}";
             // The report to the driver goes out only after the toggle succeeded, with the same
             // status the overlay shows.
             App.SendInfoToDriverPipe(pipeJson);

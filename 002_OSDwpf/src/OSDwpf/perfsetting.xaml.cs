@@ -94,7 +94,7 @@ namespace OSDwpf
 
 		private const int NOTIFYID_KEYBOARD_LIGHT_3 = 689;
 
-		private Timer time = new Timer(3000.0);
+		private Timer time = new Timer(TIMER_INTERVAL);
 
 		private const int LOGPIXELSX = 88;
 
@@ -204,7 +204,7 @@ namespace OSDwpf
 			time.Stop();
 			// The timer raises Elapsed on a thread-pool thread, so the window is touched only
 			// through its dispatcher.
-			base.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
+			Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
 		   {
 			   Visibility = Visibility.Collapsed;
 			   // A closed WPF window cannot be shown again, so a fresh instance replaces
@@ -216,9 +216,9 @@ namespace OSDwpf
 
 		public void ShowWindowStyle()
 		{
-			base.WindowStartupLocation = WindowStartupLocation.Manual;
-			base.Width = stackPerf.Width;
-			base.Height = stackPerf.Height;
+			WindowStartupLocation = WindowStartupLocation.Manual;
+			Width = stackPerf.Width;
+			Height = stackPerf.Height;
 			if (dpiX != 0)
 			{
 				// DPI is still zero when the constructor calls this, so position is only set on
@@ -226,18 +226,18 @@ namespace OSDwpf
 				// physical pixels and is divided by dpi/96 to get WPF units. For example, a
 				// 1920-pixel width at 144 DPI gives 1920 / 1.5 = 1280, and a 208-wide window gives
 				// Left = (1280 - 208) / 2 = 536.
-				base.Left = (System.Windows.Forms.SystemInformation.WorkingArea.Width / ((double)dpiX / 96.0) - base.Width) / 2.0;
+				Left = (System.Windows.Forms.SystemInformation.WorkingArea.Width / (dpiX / DPIPERCENT) - Width) / 2.0;
 			}
 			if (dpiY != 0)
 			{
 				// The window sits 65 units above the bottom of the working area. For example, a
 				// 1080-pixel height at 144 DPI gives 720, and a 184-high window gives Top = 720 -
 				// (184 + 65) = 471.
-				double num = base.Height + 65.0;
-				base.Top = System.Windows.Forms.SystemInformation.WorkingArea.Height / ((double)dpiY / 96.0) - num;
+				double windowSpacHeight = Height + PERFMODE_IMAGE_SPAC;
+				Top = System.Windows.Forms.SystemInformation.WorkingArea.Height / (dpiY / DPIPERCENT) - windowSpacHeight;
 			}
-			base.Topmost = true;
-			base.ShowInTaskbar = false;
+			Topmost = true;
+			ShowInTaskbar = false;
 			// Only the ar-SA culture flips the panel to right-to-left.
 			if (System.Threading.Thread.CurrentThread.CurrentCulture.Name.ToLower() == "ar-sa")
 			{
@@ -251,8 +251,6 @@ namespace OSDwpf
 
 		public bool SetShowContent(int messageId, string name)
 		{
-			int num = 0;
-			int num2 = 1;
 			string applicationBase = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
 			bool result = false;
 			// For performance and keyboard-light messages, messageId is a notify ID. For the named
@@ -260,71 +258,71 @@ namespace OSDwpf
 			// switch and overwrite result.
 			switch (messageId)
 			{
-				case 673:
-					result = SetImageStyle(applicationBase + "image\\Performance.png", 673);
+				case PERFMODE_OPEN:
+					result = SetImageStyle(applicationBase + "image\\Performance.png", PERFMODE_OPEN);
 					break;
-				case 672:
+				case PERFMODE_CLOSE:
 					if (App.IsSupportSceneStrategy)
 					{
-						result = SetImageStyle(applicationBase + "image\\Intelligence.png", 672);
+						result = SetImageStyle(applicationBase + "image\\Intelligence.png", PERFMODE_CLOSE);
 					}
 					else
 					{
-						result = SetImageStyle(applicationBase + "image\\Balance.png", 672);
+						result = SetImageStyle(applicationBase + "image\\Balance.png", PERFMODE_CLOSE);
 					}
 					break;
-				case 678:
-					result = SetImageStyle(applicationBase + "image\\OpenFail.png", 678);
+				case PERFMODE_SWITCH_FAILED:
+					result = SetImageStyle(applicationBase + "image\\OpenFail.png", PERFMODE_SWITCH_FAILED);
 					break;
-				case 692:
-					result = SetImageStyle(applicationBase + "image\\AutoLevel.png", 692);
+				case NOTIFYID_KEYBOARD_LIGHT_0:
+					result = SetImageStyle(applicationBase + "image\\AutoLevel.png", NOTIFYID_KEYBOARD_LIGHT_0);
 					break;
-				case 690:
-					result = SetImageStyle(applicationBase + "image\\LowLevel.png", 690);
+				case NOTIFYID_KEYBOARD_LIGHT_1:
+					result = SetImageStyle(applicationBase + "image\\LowLevel.png", NOTIFYID_KEYBOARD_LIGHT_1);
 					break;
-				case 691:
-					result = SetImageStyle(applicationBase + "image\\HighLevel.png", 691);
+				case NOTIFYID_KEYBOARD_LIGHT_2:
+					result = SetImageStyle(applicationBase + "image\\HighLevel.png", NOTIFYID_KEYBOARD_LIGHT_2);
 					break;
-				case 689:
-					result = SetImageStyle(applicationBase + "image\\OffLevel.png", 689);
+				case NOTIFYID_KEYBOARD_LIGHT_3:
+					result = SetImageStyle(applicationBase + "image\\OffLevel.png", NOTIFYID_KEYBOARD_LIGHT_3);
 					break;
 			}
 			if (name == "WiFi")
 			{
 				// For Wi-Fi and the microphone, a state of 0 selects the "on" image. Every other
 				// value selects the "off" image.
-				if (messageId == num)
+				if (messageId == 0)
 				{
-					result = SetImageStyle(applicationBase + "image\\Img_WiFi_Open.png", 649);
+					result = SetImageStyle(applicationBase + "image\\Img_WiFi_Open.png", F9ID);
 				}
 				else
 				{
-					result = SetImageStyle(applicationBase + "image\\Img_WiFi_Close.png", 649);
+					result = SetImageStyle(applicationBase + "image\\Img_WiFi_Close.png", F9ID);
 				}
 			}
 
 			if (name == "Mic")
 			{
-				if (messageId == num)
+				if (messageId == 0)
 				{
-					result = SetImageStyle(applicationBase + "image\\OnMic.png", 647);
+					result = SetImageStyle(applicationBase + "image\\OnMic.png", F7ID);
 				}
 				else
 				{
-					result = SetImageStyle(applicationBase + "image\\EnMic.png", 647);
+					result = SetImageStyle(applicationBase + "image\\EnMic.png", F7ID);
 				}
 			}
 
 			if (name == "TOUCHPAD")
 			{
 				// Unlike Wi-Fi and the microphone, the touchpad treats 1 as on.
-				if (messageId == num2)
+				if (messageId == (int)WndProc.touchpadstatus.ON)
 				{
-					result = SetImageStyle(applicationBase + "image\\OnTouch.png", 643);
+					result = SetImageStyle(applicationBase + "image\\OnTouch.png", TOUCHPAD_EN);
 				}
 				else
 				{
-					result = SetImageStyle(applicationBase + "image\\EnTouch.png", 675);
+					result = SetImageStyle(applicationBase + "image\\EnTouch.png", TOUCHPAD_NO);
 				}
 			}
 			if (name == "CAMERA")
@@ -373,8 +371,8 @@ namespace OSDwpf
 				// The DPI is read again on every show and stored in fields, so ShowWindowStyle
 				// uses the current value.
 				nint hdc = GetDC(IntPtr.Zero);
-				dpiX = GetDeviceCaps(hdc, 88);
-				dpiY = GetDeviceCaps(hdc, 90);
+				dpiX = GetDeviceCaps(hdc, LOGPIXELSX);
+				dpiY = GetDeviceCaps(hdc, LOGPIXELSY);
 				ReleaseDC(IntPtr.Zero, hdc);
 			}
 			catch (Exception ex)
@@ -433,7 +431,7 @@ namespace OSDwpf
 			}
 			else
 			{
-				AnalyzeAllocationData("230;220;16;98;98;16;16;188;34;MicrosoftYaHei;0.9;8;9;188;40;MicrosoftYaHei;0.6");
+				AnalyzeAllocationData(ENUS_OPEN);
 			}
 		}
 
@@ -446,7 +444,7 @@ namespace OSDwpf
 			}
 			else
 			{
-				AnalyzeAllocationData("200;200;20;120;120;16;16;120;24;MicrosoftYaHei;1;8;9;158;0;MicrosoftYaHei;0");
+				AnalyzeAllocationData(ENUS_HIDE);
 			}
 		}
 
@@ -459,7 +457,7 @@ namespace OSDwpf
 			}
 			else
 			{
-				AnalyzeAllocationData("200;200;20;120;120;16;13;120;24;MicrosoftYaHei;1;8;6;158;200;MicrosoftYaHei;0");
+				AnalyzeAllocationData(ENUS_TIPS);
 			}
 		}
 
@@ -472,7 +470,7 @@ namespace OSDwpf
 			}
 			else
 			{
-				AnalyzeAllocationData("200;200;20;120;120;16;16;120;24;MicrosoftYaHei;1;8;9;158;0;MicrosoftYaHei;0");
+				AnalyzeAllocationData(ENUS_CLOSE);
 			}
 		}
 
@@ -485,7 +483,7 @@ namespace OSDwpf
 			}
 			else
 			{
-				AnalyzeAllocationData("208;198;16;98;98;8;16;176;34;MicrosoftYaHei;0.9;8;9;190;26;MicrosoftYaHei;0.6");
+				AnalyzeAllocationData(ENUS_FAIL);
 			}
 		}
 
@@ -494,7 +492,7 @@ namespace OSDwpf
 			bool result = false;
 			switch (status)
 			{
-				case 673:
+				case PERFMODE_OPEN:
 					// The first performance-mode message after the registry flag is set uses the
 					// OPEN layout with a description. Later ones use HIDE.
 					if (App.checkDescriIsShow)
@@ -506,13 +504,13 @@ namespace OSDwpf
 						result = SetTextMessage("HIDE");
 					}
 					break;
-				case 672:
+				case PERFMODE_CLOSE:
 					result = SetTextMessage("CLOSE");
 					break;
-				case 678:
+				case PERFMODE_SWITCH_FAILED:
 					result = SetTextMessage("FAIL");
 					break;
-				case 649:
+				case F9ID:
 					if (App.setFunction.wifiStatus == 0)
 					{
 						result = SetTextMessage("WIFION");
@@ -522,7 +520,7 @@ namespace OSDwpf
 						result = SetTextMessage("WIFIOFF");
 					}
 					break;
-				case 647:
+				case F7ID:
 					if (App.setFunction.MicInitStatus == 0)
 					{
 						result = SetTextMessage("MICON");
@@ -532,22 +530,22 @@ namespace OSDwpf
 						result = SetTextMessage("MICOFF");
 					}
 					break;
-				case 643:
+				case TOUCHPAD_EN:
 					result = SetTextMessage("TOUCHPADON");
 					break;
-				case 675:
+				case TOUCHPAD_NO:
 					result = SetTextMessage("TOUCHPADOFF");
 					break;
-				case 692:
+				case NOTIFYID_KEYBOARD_LIGHT_0:
 					result = SetTextMessage("AUTO");
 					break;
-				case 690:
+				case NOTIFYID_KEYBOARD_LIGHT_1:
 					result = SetTextMessage("LOW");
 					break;
-				case 691:
+				case NOTIFYID_KEYBOARD_LIGHT_2:
 					result = SetTextMessage("HIGH");
 					break;
-				case 689:
+				case NOTIFYID_KEYBOARD_LIGHT_3:
 					result = SetTextMessage("OFF");
 					break;
 			}
@@ -654,7 +652,7 @@ namespace OSDwpf
 			bool result = false;
 			// Reject null, the "FALSE" and "Path is null" markers, and any string of more than six
 			// characters that starts with "ERROR:".
-			if (content != null && !(content == "FALSE") && !(content == "Path is null") && (content.Length <= 6 || !(content.Substring(0, 6) == "ERROR:")))
+			if (content != null && content != READ_INI_FAIL && content != READ_INI_NOTFOUND && (content.Length <= 6 || content.Substring(0, 6) != READ_INI_EXCEPTION))
 			{
 				result = true;
 			}
@@ -933,15 +931,15 @@ namespace OSDwpf
 			string[] array = content.Split(';');
 			for (int i = 0; i < array.Length; i++)
 			{
-				if (i < 5)
+				if (i < (int)Allocation.NAME_SPACE)
 				{
 					SetAllocationPicture(i, array[i]);
 				}
-				else if (i >= 5 && i < 11)
+				else if (i >= (int)Allocation.NAME_SPACE && i < (int)Allocation.DESCRI_SPACE)
 				{
 					SetAllocationName(i, array[i]);
 				}
-				else if (i >= 11 && i <= 16)
+				else if (i >= (int)Allocation.DESCRI_SPACE && i <= (int)Allocation.DESCRI_OPACITY)
 				{
 					SetAllocationDescri(i, array[i]);
 				}
@@ -950,7 +948,7 @@ namespace OSDwpf
 
 		private void SetAllocationPicture(int list, string value)
 		{
-			if (list == 0)
+			if (list == (int)Allocation.WINDOW_WIDTH)
 			{
 				// Values parse with "." as the decimal separator whatever the thread culture. For
 				// example, "0.9" becomes 0.9. A non-numeric field throws FormatException out of
@@ -959,20 +957,20 @@ namespace OSDwpf
 				// The window and the panel are kept the same size.
 				stackPerf.Width = Width;
 			}
-			else if (list == 1)
+			else if (list == (int)Allocation.WINDOW_HEIGHT)
 			{
 				Height = Convert.ToDouble(value, dataCulture);
 				stackPerf.Height = Height;
 			}
-			else if (list == 2)
+			else if (list == (int)Allocation.PICTURE_SPACE)
 			{
 				imageSpace.Height = Convert.ToDouble(value, dataCulture);
 			}
-			else if (list == 3)
+			else if (list == (int)Allocation.PICTURE_WIDTH)
 			{
 				imageTest.Width = Convert.ToDouble(value, dataCulture);
 			}
-			else if (list == 4)
+			else if (list == (int)Allocation.PICTURE_HEIGHT)
 			{
 				imageTest.Height = Convert.ToDouble(value, dataCulture);
 			}
@@ -980,23 +978,23 @@ namespace OSDwpf
 
 		private void SetAllocationName(int list, string value)
 		{
-			if (list == 5)
+			if (list == (int)Allocation.NAME_SPACE)
 			{
 				nameSpace.Height = Convert.ToDouble(value, dataCulture);
 			}
-			else if (list == 6)
+			else if (list == (int)Allocation.NAME_SIZE)
 			{
 				imageName.FontSize = Convert.ToDouble(value, dataCulture);
 			}
-			else if (list == 7)
+			else if (list == (int)Allocation.NAME_WIDTH)
 			{
 				imageName.Width = Convert.ToDouble(value, dataCulture);
 			}
-			else if (list == 8)
+			else if (list == (int)Allocation.NAME_HEIGHT)
 			{
 				imageName.Height = Convert.ToDouble(value, dataCulture);
 			}
-			else if (list == 10)
+			else if (list == (int)Allocation.NAME_OPACITY)
 			{
 				imageName.Opacity = Convert.ToDouble(value, dataCulture);
 			}
@@ -1004,23 +1002,23 @@ namespace OSDwpf
 
 		private void SetAllocationDescri(int list, string value)
 		{
-			if (list == 11)
+			if (list == (int)Allocation.DESCRI_SPACE)
 			{
 				descriSpace.Height = Convert.ToDouble(value, dataCulture);
 			}
-			else if (list == 12)
+			else if (list == (int)Allocation.DESCRI_SIZE)
 			{
 				imageDescription.FontSize = Convert.ToDouble(value, dataCulture);
 			}
-			else if (list == 13)
+			else if (list == (int)Allocation.DESCRI_WIDTH)
 			{
 				imageDescription.Width = Convert.ToDouble(value, dataCulture);
 			}
-			else if (list == 14)
+			else if (list == (int)Allocation.DESCRI_HEIGHT)
 			{
 				imageDescription.Height = Convert.ToDouble(value, dataCulture);
 			}
-			else if (list != 15 && list == 16)
+			else if (list == (int)Allocation.DESCRI_OPACITY)
 			{
 				imageDescription.Opacity = Convert.ToDouble(value, dataCulture);
 			}

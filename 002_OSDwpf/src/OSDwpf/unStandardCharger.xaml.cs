@@ -84,9 +84,9 @@ namespace OSDwpf
             base.Topmost = true;
             // WorkingArea is in physical pixels; dividing by dpi/96 turns it into WPF units. At
             // 144 dpi a 1920 px width gives 1280, so Left is 1280 - 365 = 915.
-            base.Left = System.Windows.Forms.SystemInformation.WorkingArea.Width / (this.dpiX / 96.0) - (base.Width + 5.0);
+            base.Left = System.Windows.Forms.SystemInformation.WorkingArea.Width / (this.dpiX / DPIPERCENT) - (base.Width + UNSTANDCHARGEMODE_IMAGE_SPAC1);
             // The same scaling puts the window 10 units above the bottom of the working area.
-            base.Top = System.Windows.Forms.SystemInformation.WorkingArea.Height / (this.dpiY / 96.0) - (10.0 + base.Height);
+            base.Top = System.Windows.Forms.SystemInformation.WorkingArea.Height / (this.dpiY / DPIPERCENT) - (UNSTANDCHARGEMODE_IMAGE_SPAC2 + base.Height);
             base.ShowInTaskbar = false;
         }
 

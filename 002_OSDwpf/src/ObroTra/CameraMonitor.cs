@@ -46,17 +46,17 @@ namespace ObroTra
             {
                 // Waits with no timeout; because the event auto-resets, each signal releases one
                 // wait and shows one tip.
-                cameraObjectStatus = WaitForSingleObject(cameraHandle, 0xFFFFFFFF);
+                cameraObjectStatus = WaitForSingleObject(cameraHandle, INFINITE);
                 int errorCode = GetLastError();
                 LOG.LOG_WARN($"WaitForSingleObject STATUS:{cameraObjectStatus} last_error_num:{errorCode}");
                 // 0x00000000 : 信号触发
-                if (cameraObjectStatus == 0)
+                if (cameraObjectStatus == WAIT_OBJECT_0)
                 {
                     LOG.LOG_WARN($"Show tips SUCC:{cameraObjectStatus}"); 
                     SetCameraTips();
                 }
             }
-            while (cameraObjectStatus != INFINITE);
+            while (cameraObjectStatus != WAIT_FAILED);
             closeHandleResult = CloseHandle(cameraHandle);
             LOG.LOG_WARN($"Close handle result:{closeHandleResult}");
         }
