@@ -7,7 +7,6 @@ using ObroTra;
 
 namespace OSDwpf
 {
-    using ConfigDictionary = System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, string>>;
     /// <summary>
     /// App.xaml 的交互逻辑
     /// </summary>
@@ -88,7 +87,6 @@ namespace OSDwpf
             // match. If nothing matches, Machine becomes null and is passed to SetMachineFunc as
             // is.
             Machine = Select_Machine(strBiosInfo);
-            pszBiosInfo = null;
             LOG.LOG_INFO("Select_Machine:" + Machine);
             new Thread(Update_Win) { IsBackground = true }.Start();
             //解析OSD_Daemon.exe接收的命令函数
@@ -174,7 +172,6 @@ namespace OSDwpf
                         // after each connect.
                         command = "{Function:" + (int)enum_HotkeyID.FUNC_KEY_MIC + ",Status:" + iStatus + "}";
                         SendInfoToDriverPipe(command);
-                        command = null;
                     }
                     while (true)
                     {

@@ -36,7 +36,7 @@ namespace OSDwpf
             XmlElement rootElement = null;
             rootElement = xmldoc.DocumentElement;
             XmlNodeList childNode = null;
-            childNode = (XmlNodeList)rootElement.SelectNodes("/language/resources/resource");
+            childNode = rootElement.SelectNodes("/language/resources/resource");
 
             foreach (XmlNode node in childNode)
             {

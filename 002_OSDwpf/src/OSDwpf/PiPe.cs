@@ -74,7 +74,7 @@ namespace OSDwpf
 
         public bool isConnect()
         {
-            return (clientPipe != null && clientPipe.IsConnected) ? true : false;
+            return clientPipe != null && clientPipe.IsConnected;
         }
 
         public bool Read()

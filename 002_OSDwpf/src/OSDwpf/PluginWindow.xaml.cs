@@ -39,7 +39,7 @@ namespace OSDwpf
                     Content_tag.Text = App.langFile.GetXmlResource("IDS_OSD_PD_ERROR", ref this.rtl);
                     // The direction is set only to RightToLeft, never back, so once switched it
                     // stays mirrored for later notices.
-                    if (this.rtl == true)
+                    if (this.rtl)
                     {
                         this.FlowDirection = System.Windows.FlowDirection.RightToLeft;
                     }
@@ -49,7 +49,7 @@ namespace OSDwpf
                 case (int)On_Hotkey.CAMERA_ERR_READ:
                     SetImage(exePath + @"image\img_plugin_02.png");
                     Content_tag.Text = App.langFile.GetXmlResource("IDS_OSD_VEDIO_ERROR", ref this.rtl);
-                    if (this.rtl == true)
+                    if (this.rtl)
                     {
                         this.FlowDirection = System.Windows.FlowDirection.RightToLeft;
                     }
@@ -113,7 +113,6 @@ namespace OSDwpf
         {
             BitmapImage myBitmapImage = new BitmapImage(new Uri(strImagePath, UriKind.RelativeOrAbsolute));
             this.Tip_Picture.Source = myBitmapImage;
-            myBitmapImage = null;
         }
 
         //窗口关闭

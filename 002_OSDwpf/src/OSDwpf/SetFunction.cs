@@ -343,7 +343,6 @@ namespace OSDwpf
             // The report to the driver goes out only after the toggle succeeded, with the same
             // status the overlay shows.
             App.SendInfoToDriverPipe(pipeJson);
-            pipeJson = null;
 
             return true;
         }
@@ -412,8 +411,6 @@ namespace OSDwpf
         }
         private bool Set_TBT(int Hotkey)
         {
-            double height = SystemParameters.WorkArea.Height;
-
             if (TBT_ID01==Hotkey)
             {
                 // Both Thunderbolt cards can be up at once: if the high-power card is up, it is
@@ -475,7 +472,6 @@ namespace OSDwpf
                 App.perfMic.CheckRegistryStatus(enableState);
                 App.checkStatus++;
             }
-            isActive = true;
 
             isActive = App.perfMic.SetShowContent(hotKey,"perfmode");
             App.perfMic.ShowWindowStyle();
@@ -509,7 +505,6 @@ namespace OSDwpf
                 App.perfMic.CheckRegistryStatus(enableState);
                 App.checkStatus++;
             }
-            isActive = true;
 
             isActive = App.perfMic.SetShowContent(hotKey, "autokeyboard");
             App.perfMic.ShowWindowStyle();
@@ -543,7 +538,6 @@ namespace OSDwpf
 
         private bool PluginError(int Hotkey)
         {
-            double height = SystemParameters.WorkArea.Height;
             if (PD_ERROR == Hotkey)
             {
                 // The message is always set, but the window is shown only when neither plug

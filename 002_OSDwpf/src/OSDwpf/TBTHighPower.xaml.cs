@@ -43,7 +43,6 @@ namespace OSDwpf
 
         public void ShowMsg(int visstatus)
         {
-            string SecondFilesPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
             Content_tag.Text = App.langFile.GetXmlResource("IDS_OSD_THUNDERBOLT_HIGH_POWER", ref rtl);
             if (rtl)
             {

@@ -273,7 +273,6 @@ namespace OSDwpf
 
         private bool SetImageStyle(string imagePath, int RefreshStatus)
         {
-            var baseDirectory = System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
             bool bResult = false;
 
             BitmapImage imageSource = GetImageSource(imagePath);
@@ -302,8 +301,6 @@ namespace OSDwpf
             bResult = SetTextMessageStyle(RefreshStatus);
  
             imageTest.Source = imageSource;
-
-            imageSource = null;
             return bResult;
         }
 

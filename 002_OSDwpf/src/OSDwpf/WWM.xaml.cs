@@ -134,15 +134,13 @@ namespace OSDwpf
             BitmapImage image = null;
             try
             {
-                image = new BitmapImage(new Uri(@strImagePath, UriKind.RelativeOrAbsolute));
+                image = new BitmapImage(new Uri(strImagePath, UriKind.RelativeOrAbsolute));
                 this.image.Source = image;
             }
             catch (Exception)
             {
-                image = null;
                 return false;
             }
-            image = null;
 
             return true;
         }

@@ -386,12 +386,10 @@ namespace OSDwpf
 			{
 				result = SetTextMessageCameraStyle(status);
 				imageTest.Source = imageSource;
-				imageSource = null;
 				return result;
 			}
 			result = SetTextMessageStyle(status);
 			imageTest.Source = imageSource;
-			imageSource = null;
 			return result;
 		}
 

@@ -56,7 +56,6 @@ namespace OSDwpf
             }
             Set_Win_Image(strImagePath);
 
-            strImagePath = null;
             RestartTimer();
         }
 
@@ -66,7 +65,6 @@ namespace OSDwpf
             BitmapImage myImage = new BitmapImage(new Uri(strImagePath, UriKind.RelativeOrAbsolute));
             //设置路径
             Value_kinds.Source = myImage;//绑定到win
-            myImage = null;
         }
 
         public void Show_Screen_Value(int value)

@@ -90,7 +90,6 @@ namespace OSDwpf
             BitmapImage myImage = new BitmapImage(new Uri(strImagePath, UriKind.RelativeOrAbsolute));
             //设置路径
             Tip_Picture.Source = myImage;//绑定到win
-            myImage = null;
         }
 
         private void TBT_Click(object sender, RoutedEventArgs e)

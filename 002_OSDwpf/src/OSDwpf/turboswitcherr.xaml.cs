@@ -12,7 +12,7 @@ namespace OSDwpf
         /// </summary>
         const int TIMER_INTERVAL = 2000;
 
-        private bool rtl = new Boolean();
+        private bool rtl = false;
 
         private Timer time = new Timer(TIMER_INTERVAL);
         public TurboSwitchErr()
@@ -34,7 +34,7 @@ namespace OSDwpf
         public void ShowMsg()
         {
             Content_tag.Text = App.read_ini.Read_ini("IDS_OSD_TURBO_SWITCH_FAILED", ref rtl);
-            if (rtl == true)
+            if (rtl)
             {
                MessageGrid.FlowDirection = System.Windows.FlowDirection.RightToLeft;
             }

@@ -49,8 +49,8 @@ namespace OSDwpf
             this.time.Stop();
             // Elapsed runs on a thread-pool thread, so hiding the window has to go through the
             // dispatcher.
-            base.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new System.Action(delegate {
-                base.Visibility = System.Windows.Visibility.Hidden;
+            this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new System.Action(delegate {
+                this.Visibility = System.Windows.Visibility.Hidden;
             }));
         }
 
@@ -60,11 +60,11 @@ namespace OSDwpf
             // The lookup sets rtl from the current culture; the second lookup below sets it to the
             // same value.
             this.Content_tag.Text = App.langFile.GetXmlResource("IDS_OSD_UNSTANDRAD_CHARGER", ref rtl);
-            if (rtl == true)
+            if (rtl)
             {
                 this.unStandCharger.FlowDirection = FlowDirection.RightToLeft;
             }
-            this.KButton.Content = (object)App.langFile.GetXmlResource("IDS_OSD_KNOW", ref rtl);
+            this.KButton.Content = App.langFile.GetXmlResource("IDS_OSD_KNOW", ref rtl);
             // ApplicationBase ends with a separator, so the relative image path can be appended
             // directly.
             this.SetImageStyle(applicationBase + @"image\ic_warning.png");
@@ -76,18 +76,16 @@ namespace OSDwpf
 
         public void ShowWindowStyle()
         {
-            base.WindowStartupLocation = WindowStartupLocation.Manual;
-            double maximizedPrimaryScreenWidth = SystemParameters.MaximizedPrimaryScreenWidth;
-            double maximizedPrimaryScreenHeight = SystemParameters.MaximizedPrimaryScreenHeight;
-            base.AllowsTransparency = true;
-            base.ResizeMode = ResizeMode.NoResize;
-            base.Topmost = true;
+            this.WindowStartupLocation = WindowStartupLocation.Manual;
+            this.AllowsTransparency = true;
+            this.ResizeMode = ResizeMode.NoResize;
+            this.Topmost = true;
             // WorkingArea is in physical pixels; dividing by dpi/96 turns it into WPF units. At
             // 144 dpi a 1920 px width gives 1280, so Left is 1280 - 365 = 915.
-            base.Left = System.Windows.Forms.SystemInformation.WorkingArea.Width / (this.dpiX / DPIPERCENT) - (base.Width + UNSTANDCHARGEMODE_IMAGE_SPAC1);
+            this.Left = System.Windows.Forms.SystemInformation.WorkingArea.Width / (this.dpiX / DPIPERCENT) - (this.Width + UNSTANDCHARGEMODE_IMAGE_SPAC1);
             // The same scaling puts the window 10 units above the bottom of the working area.
-            base.Top = System.Windows.Forms.SystemInformation.WorkingArea.Height / (this.dpiY / DPIPERCENT) - (UNSTANDCHARGEMODE_IMAGE_SPAC2 + base.Height);
-            base.ShowInTaskbar = false;
+            this.Top = System.Windows.Forms.SystemInformation.WorkingArea.Height / (this.dpiY / DPIPERCENT) - (UNSTANDCHARGEMODE_IMAGE_SPAC2 + this.Height);
+            this.ShowInTaskbar = false;
         }
 
         public void RestartTimer()
@@ -127,9 +125,6 @@ namespace OSDwpf
 
             // set image
             this.imageWarn.Source = imageSource;
-
-            // release memory
-            imageSource = null;
         }
 
         private static BitmapImage GetImageSource(string imagePath)
@@ -159,7 +154,7 @@ namespace OSDwpf
 
         private void Unstandard_Charger_Click(object sender, RoutedEventArgs e)
         {
-            base.Visibility = System.Windows.Visibility.Hidden;
+            this.Visibility = System.Windows.Visibility.Hidden;
         }
     }
 }

@@ -21,11 +21,11 @@ namespace ObroTra
             InitializeComponent();
 
             WindowStartupLocation = WindowStartupLocation.Manual;
-            var desktopWorkingArea = System.Windows.SystemParameters.PrimaryScreenWidth;
+            var screenWidth = System.Windows.SystemParameters.PrimaryScreenWidth;
 
             // Uses the primary screen's width, so with a 1920-wide screen and Width 360
             // the window sits at Left 1560.
-            this.Left = desktopWorkingArea - Width;
+            this.Left = screenWidth - Width;
             AllowsTransparency = true;
             // 设置样式为None
             WindowStyle = WindowStyle.None;
@@ -54,7 +54,7 @@ namespace ObroTra
                     Content_tag.Text = App.read_ini.Read_ini("IDS_OSD_PD_ERROR", ref rtl);
                     // rtl is only ever set to RightToLeft here and never reset, so once an RTL
                     // string is read the window stays right-to-left for later messages.
-                    if (rtl == true)
+                    if (rtl)
                     {
                         this.FlowDirection = FlowDirection.RightToLeft;
                     }
@@ -65,7 +65,7 @@ namespace ObroTra
                 case (int)OSD_Message.MSGWM_PLUGIN_VIDEO_LOCK:
                     SetImage(appPath + @"image\img_plugin_02.png");
                     Content_tag.Text = App.read_ini.Read_ini("IDS_OSD_VEDIO_ERROR", ref rtl);
-                    if (rtl == true)
+                    if (rtl)
                     {
                         this.FlowDirection = FlowDirection.RightToLeft;
                     }
@@ -80,7 +80,6 @@ namespace ObroTra
             var uri = new System.Uri(strImagePath, UriKind.RelativeOrAbsolute);
             BitmapImage bitmap = new BitmapImage(uri);
             Tip_Picture.Source = bitmap;
-            bitmap = null;
         }
 
         // “知道了”按钮单击事件

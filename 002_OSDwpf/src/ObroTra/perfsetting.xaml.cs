@@ -128,13 +128,13 @@ namespace ObroTra
                 // WorkingArea is in device pixels while Left is in 96-DPI units; at 144 DPI a
                 // 2880-pixel width becomes 1920 units, and a 208-wide window then gets Left 856,
                 // centred.
-                this.Left = ((SystemInformation.WorkingArea.Width / (double)((double)dpiX / DPIPERCENT)) - this.Width) / 2.0;
+                this.Left = ((SystemInformation.WorkingArea.Width / (dpiX / DPIPERCENT)) - this.Width) / 2.0;
             }
             if (dpiY != 0)
             {
                 // Places the window 10 units above the bottom of the working area.
                 double space = this.Height + PERFMODE_IMAGE_SPAC;
-                this.Top = (SystemInformation.WorkingArea.Height / (double)((double)dpiY / DPIPERCENT)) - space;
+                this.Top = (SystemInformation.WorkingArea.Height / (dpiY / DPIPERCENT)) - space;
             }
 
             Topmost = true;
@@ -216,7 +216,6 @@ namespace ObroTra
             result = SetTextMessageStyle(status);
 
             imageTest.Source = image;
-            image = null;
 
             return result;
         }
@@ -224,7 +223,7 @@ namespace ObroTra
         private static BitmapImage GetImageSource(string imagePath)
         {
             BitmapImage image = new BitmapImage();
-            if (File.Exists(imagePath) == true)
+            if (File.Exists(imagePath))
             {
                 image.BeginInit();
                 // OnLoad plus a copy of the bytes in memory means the file is not held open after
