@@ -191,9 +191,9 @@ namespace OSDwpf
 		public void CheckRegistryStatus(int status)
 		{
 			LOG.LOG_WARN(string.Format("PerfMode read regsitry val = {0}", status));
-			// Only a registry value of 2 enables the long description, which
-			// SetTextShowDescription shows once.
-			if (status == 2)
+			// Only a missing registry value (ERROR_FILE_NOT_FOUND) enables the long description,
+			// which SetTextShowDescription shows once.
+			if (status == ERROR_FILE_NOT_FOUND)
 			{
 				App.checkDescriIsShow = true;
 			}

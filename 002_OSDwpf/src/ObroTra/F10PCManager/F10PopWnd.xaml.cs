@@ -46,8 +46,6 @@ namespace ObroTra.F10PCManager
                 // the argument to explorer.
                 string downloadPath = node.InnerText;
 
-                // Runs after the catch, so the window hides and recenters even when loading the
-                // file or starting explorer fails.
                 Process.Start("C:\\Windows\\explorer.exe", downloadPath);
             }
             catch (Exception ex)
@@ -59,6 +57,8 @@ namespace ObroTra.F10PCManager
                 OSDwpf.LOG.LOG_INFO("Executing finally block.");
             }
 
+            // Runs after the catch, so the window hides and recenters even when loading the
+            // file or starting explorer fails.
             this.Visibility = Visibility.Hidden;
             SetDisCenter();
         }
