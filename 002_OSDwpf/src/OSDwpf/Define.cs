@@ -47,7 +47,7 @@ namespace OSDwpf
     /// </summary>
     public enum On_Hotkey
     {
-        GPU_ERR = SetFunction.PD_ERROR,
-        CAMERA_ERR_READ = SetFunction.VIDEO_OUT_ERROR
+        PD_ERROR = SetFunction.PD_ERROR,
+        VIDEO_OUT_ERROR = SetFunction.VIDEO_OUT_ERROR
     }
 }

@@ -33,8 +33,8 @@ namespace OSDwpf
             ShowWindowStyle();
             switch (Hotkey)
             {
-                //显卡驱动不匹配
-                case (int)On_Hotkey.GPU_ERR:
+                //插座供电异常
+                case (int)On_Hotkey.PD_ERROR:
                     SetImage(exePath + @"image\img_plugin_01.png");
                     Content_tag.Text = App.langFile.GetXmlResource("IDS_OSD_PD_ERROR", ref this.rtl);
                     // The direction is set only to RightToLeft, never back, so once switched it
@@ -45,8 +45,8 @@ namespace OSDwpf
                     }
                     KButton.Content = App.langFile.GetXmlResource("IDS_OSD_KNOW", ref this.rtl);
                     break;
-                //摄像头错误
-                case (int)On_Hotkey.CAMERA_ERR_READ:
+                //插座插入视频线时不满足规格
+                case (int)On_Hotkey.VIDEO_OUT_ERROR:
                     SetImage(exePath + @"image\img_plugin_02.png");
                     Content_tag.Text = App.langFile.GetXmlResource("IDS_OSD_VEDIO_ERROR", ref this.rtl);
                     if (this.rtl)

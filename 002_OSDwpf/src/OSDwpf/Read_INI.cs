@@ -219,10 +219,10 @@ namespace OSDwpf
             XmlElement xe = null;
 
             xe = doc.DocumentElement;
-            XmlNodeList xnlSproductList = null;
+            XmlNodeList xnlSignList = null;
             XmlNodeList xnlmachine = null;
 
-            xnlSproductList = xe.SelectNodes("/machineTypelist/machineType/signList");
+            xnlSignList = xe.SelectNodes("/machineTypelist/machineType/signList");
             xnlmachine = xe.SelectNodes("/machineTypelist/machineType/type");
 
             for (int i = 0; i < xnlmachine.Count; i++)
@@ -230,7 +230,7 @@ namespace OSDwpf
                 string type = xnlmachine[i].InnerText;
                 // signList and type nodes are paired by index, so each machineType must hold
                 // exactly one of each.
-                XmlNode xn = xnlSproductList[i];
+                XmlNode xn = xnlSignList[i];
                 string sign = xn.InnerText;
                 // A signList is a semicolon-separated list; an exact, case-sensitive match returns
                 // the first matching type.
